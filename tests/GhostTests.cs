@@ -6,16 +6,14 @@ using static StartTests;
 
 public class GhostTests
 {
-    // Steps frames until the condition holds, at most limit frames; gives the frames stepped
-    private static int StepUntil(Func<bool> condition, int limit)
+    // Steps frames until the condition holds, at most limit frames
+    private static void StepUntil(Func<bool> condition, int limit)
     {
-        int frames = 0;
-        for (; !condition(); frames++)
+        for (int frames = 0; !condition(); frames++)
         {
             Assert.True(frames < limit, "not within " + limit + " frames");
             Engine.Step();
         }
-        return frames;
     }
 
     private static void Shows(FrightenedState ghost, bool body, bool eyes, bool scared, bool blinking)
