@@ -76,7 +76,6 @@ public static class Scene
         pacmanObject.AddComponent<Rigidbody2D>();
         pacmanObject.AddComponent<CircleCollider2D>().radius = 0.45f;
         var movement = pacmanObject.AddComponent<Movement>();
-        movement.speed = 0.1f;
         movement.obstacleLayer = maze;
         var pacman = pacmanObject.AddComponent<PacMan>();
         pacman.startingPoint = Spot(pacmanCell);

@@ -36,6 +36,13 @@ public class Ghost : MonoBehaviour
         chasing.Break();
         frightened.Break();
         waiting.Break();
+        // Undoes what frightened and eaten changed, as the eyes' arrival in the box does.
+        movement.Multiplier = 1f;
+        GetComponent<CircleCollider2D>().excludeLayers = LayerMask.GetMask("Ghosts");
+        frightened.body.enabled = true;
+        frightened.eyes.enabled = true;
+        frightened.scared.enabled = false;
+        frightened.blinking.enabled = false;
         if (initialState != null)
         {
             initialState.Enter();

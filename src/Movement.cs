@@ -19,8 +19,8 @@ public class Movement : MonoBehaviour
     private void Move()
     {
         Vector2 position = body.position; //instead of transform.position
-        // Step per physics tick without scaling, so speed is distance per tick, not per second.
-        Vector2 translation = direction * speed; //no need to multiply by deltaTime anymore with Unity physics
+        // Step per physics tick, so speed is distance per second.
+        Vector2 translation = direction * speed * Time.fixedDeltaTime;
         body.MovePosition(position + translation); //instead of transform.position
     }
 

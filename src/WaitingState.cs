@@ -53,6 +53,7 @@ public class WaitingState : GhostState
         if (!leaving)
         {
             leaving = true;
+            CancelInvoke(); //stop bobbing while leaving
         }
         else
         {

@@ -18,6 +18,8 @@ public class PhysicsTests
         Engine.Press(KeyCode.LeftArrow);
         Engine.Step(5);
         Assert.Equal(Vector2.left, pacman.movement.direction);
+        // 5 units a second, the default speed: 0.1 in each of the 4 frames since the turn
+        Assert.Equal(pacman.startingPoint.position.x - 0.4, pacman.transform.position.x, 0.001);
         Engine.Press(KeyCode.UpArrow);
         Engine.Step();
         Assert.Equal(Vector2.left, pacman.movement.direction);

@@ -42,8 +42,15 @@ public class StartTests
         model.lives = 1;
         Pellets(model)[0].gameObject.SetActive(false);
         model.pacman.transform.position = new Vector3(1, -1, 0);
+        var ghost = model.ghosts[0];
+        ghost.SetFrightened();
+        model.GhostEaten(ghost);
         Engine.Press(KeyCode.R);
         Engine.Step();
+        // The eaten ghost is whole again, at its speed, and hits pacman
+        Assert.True(ghost.frightened.body.enabled);
+        Assert.Equal(1f, ghost.movement.Multiplier);
+        Assert.Equal(LayerMask.GetMask("Ghosts"), (int)ghost.GetComponent<CircleCollider2D>().excludeLayers);
         Assert.Equal("Lives: 3   Score: 0", model.scoreAndLivesPanel.text);
         Assert.True(Pellets(model)[0].gameObject.activeSelf);
         At(model.pacman.startingPoint, model.pacman);
