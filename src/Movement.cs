@@ -19,7 +19,7 @@ public class Movement : MonoBehaviour
     private void Move()
     {
         Vector2 position = body.position; //instead of transform.position
-        // Step per physics tick, so speed is distance per second.
+        // Scaled by the physics step time, so speed is distance per second.
         Vector2 translation = direction * speed * Time.fixedDeltaTime;
         body.MovePosition(position + translation); //instead of transform.position
     }
