@@ -98,7 +98,7 @@ public class FrightenedState : GhostState
             v.y = boxinside.transform.position.y;
             ghost.gameObject.transform.position = v;
             // Undoes the doubling from Eaten, restoring the normal speed.
-            ghost.movement.Multiplier *= ((float)1/2);
+            ghost.movement.Multiplier *= 0.5f;
             ghost.movement.direction = Vector2.zero;
             body.enabled = true;
             eyes.enabled = true;

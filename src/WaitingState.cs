@@ -72,7 +72,7 @@ public class WaitingState : GhostState
             var v = ghost.transform.position;
             // Tolerance a little over one step, e.g. leavingsteps 20 gives 0.0505, so the loop
             // stops within one step.
-            var delta = (float) 1.01 / leavingsteps; //inital position pf leaving steps
+            var delta = 1.01f / leavingsteps;
             if (Mathf.Abs(v.x - outside.position.x) > delta )
             {   //fixed in horizontal axis, so we can calculate step to leave
                 // Moves sideways first to line up with the door, then upward, each leavingsteps-th
