@@ -32,8 +32,8 @@ public class Node : MonoBehaviour
 
     public Vector2 GetBestDirection(Vector2 targetPosition, Vector2 exclude)
     { //determine the best oeirtation
-        Vector2 currentDirection = new Vector2(transform.position.x, transform.position.y);
-        Vector2 spotDirection = targetPosition - currentDirection;
+        Vector2 currentPosition = new Vector2(transform.position.x, transform.position.y);
+        Vector2 spotDirection = targetPosition - currentPosition;
         //for each direction calculate the angle between spotDirection and the direction
         float checkAngleUp = Vector2.Angle(Vector2.up, spotDirection);
         float checkAngleDown = Vector2.Angle(Vector2.down, spotDirection);
